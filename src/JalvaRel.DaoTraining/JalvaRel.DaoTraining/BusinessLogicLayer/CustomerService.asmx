@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="CustomerService.asmx.cs" Class="JalvaRel.DaoTraining.BusinessLogicLayer.CustomerService" %>
