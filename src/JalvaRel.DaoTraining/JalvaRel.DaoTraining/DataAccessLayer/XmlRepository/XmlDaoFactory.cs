@@ -10,7 +10,7 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
         {
             get
             {
-                string relativePath = "App_Data/XmlRepository/Customers.xml";
+                string relativePath = "~/App_Data/XmlRepository/Customers.xml";
                 string pathToFile = HttpContext.Current.Server.MapPath(relativePath);
                 
                 if (!File.Exists(pathToFile))
@@ -28,7 +28,7 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
         {
             get
             {
-                string relativePath = "App_Data/XmlRepository/Orders.xml";
+                string relativePath = "~/App_Data/XmlRepository/Orders.xml";
                 string pathToFile = HttpContext.Current.Server.MapPath(relativePath);
 
                 if (!File.Exists(pathToFile))
