@@ -15,6 +15,7 @@ namespace JalvaRel.DaoTraining.TransferObjects
     {
         //private members
         private int _orderID;
+        private int _customerID;
         private decimal _freight;
         private string _shipName;
         private string _shipAddress;
@@ -55,6 +56,12 @@ namespace JalvaRel.DaoTraining.TransferObjects
         {
             get { return _orderID; }
             set { _orderID = value; }
+        }
+
+        public int CustomerID
+        {
+            get { return _customerID; }
+            set { _customerID = value; }
         }
 
         public decimal Freight
