@@ -82,13 +82,15 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
         {
             lock (thisLock)
             {
-                if ( DeleteCustomer(customer.CustomerID) )
+                XmlDocument modifiedCustomerDoc = new XmlDocument();
+                modifiedCustomerDoc.Load(XmlDaoFactory.PathToCustomersFile);
+
+                XmlNode customerNode = modifiedCustomerDoc.DocumentElement.SelectSingleNode("Customer[CustomerID = " + customer.CustomerID + "]");
+                if (customerNode != null)
                 {
                     XmlDocument xmlCustomerDoc = Serialization.FillXmlDocFromObject<Customer>(customer);
 
-                    XmlDocument modifiedCustomerDoc = new XmlDocument();
-                    modifiedCustomerDoc.Load(XmlDaoFactory.PathToCustomersFile);
-                    modifiedCustomerDoc.DocumentElement.AppendChild(modifiedCustomerDoc.ImportNode(xmlCustomerDoc.DocumentElement, true));
+                    modifiedCustomerDoc.DocumentElement.ReplaceChild(modifiedCustomerDoc.ImportNode(xmlCustomerDoc.DocumentElement, true), customerNode);
                     modifiedCustomerDoc.Save(XmlDaoFactory.PathToCustomersFile);
 
                     return true;
