@@ -42,6 +42,14 @@ namespace JalvaRel.DaoTraining.Tests
             return Call("OrderService", "GetAllOrders", new { }).EnumerateArray().Cast<JsonElement?>().FirstOrDefault(o => o.Value.GetProperty("OrderID").GetInt32() == orderID);
         }
 
+        // A client sets an order's customer through UpdateOrder, which takes the whole order.
+        private static int CreateOrderOf(int customerID)
+        {
+            int orderID = CreateOrder("For " + customerID, "Normal", null);
+            Call("OrderService", "UpdateOrder", new { order = new { OrderID = orderID, CustomerID = customerID, ShipName = "For " + customerID, Priority = "Normal" } });
+            return orderID;
+        }
+
         [Fact]
         public void CreateCustomerThenGetCustomersShowsItWithItsFields()
         {
@@ -55,26 +63,45 @@ namespace JalvaRel.DaoTraining.Tests
         }
 
         [Fact]
-        public void UpdateCustomerChangesItAndAnUnknownIdGivesFalse()
+        public void UpdateCustomerChangesItKeepsItsOrdersAndAnUnknownIdGivesFalse()
         {
             int customerID = CreateCustomer("Old Name");
+            int orderID = CreateOrderOf(customerID);
 
             Assert.True(Call("CustomerService", "UpdateCustomer", new { customerID, companyName = "New Name", contactName = "Bob", contactTitle = "Clerk", address = "Markt 2", city = "Delft", region = "ZH", postalCode = "2611", country = "Netherlands", phone = "015-1", fax = "015-2" }).GetBoolean());
             JsonElement customer = FindCustomer(customerID).Value;
             Assert.Equal("New Name", customer.GetProperty("CompanyName").GetString());
             Assert.Equal("Delft", customer.GetProperty("City").GetString());
+            Assert.Equal(customerID, FindOrder(orderID).Value.GetProperty("CustomerID").GetInt32());
 
             Assert.False(Call("CustomerService", "UpdateCustomer", new { customerID = -1, companyName = "Nobody", contactName = "", contactTitle = "", address = "", city = "", region = "", postalCode = "", country = "", phone = "", fax = "" }).GetBoolean());
         }
 
         [Fact]
-        public void DeleteCustomerRemovesItOnce()
+        public void DeleteCustomerRemovesItAndItsOrdersOnce()
         {
             int customerID = CreateCustomer("Short Lived");
+            int orderID = CreateOrderOf(customerID);
 
             Assert.True(Call("CustomerService", "DeleteCustomer", new { customerID }).GetBoolean());
             Assert.Null(FindCustomer(customerID));
+            Assert.Null(FindOrder(orderID));
             Assert.False(Call("CustomerService", "DeleteCustomer", new { customerID }).GetBoolean());
+        }
+
+        [Fact]
+        public void DeleteOrdersRemovesOnlyThatCustomersOrders()
+        {
+            int customerID = CreateCustomer("Two Orders");
+            int firstID = CreateOrderOf(customerID);
+            int secondID = CreateOrderOf(customerID);
+            int otherID = CreateOrderOf(CreateCustomer("Other"));
+
+            Assert.True(Call("CustomerService", "DeleteOrders", new { customerID }).GetBoolean());
+            Assert.Null(FindOrder(firstID));
+            Assert.Null(FindOrder(secondID));
+            Assert.NotNull(FindOrder(otherID));
+            Assert.False(Call("CustomerService", "DeleteOrders", new { customerID }).GetBoolean());
         }
 
         [Fact]
