@@ -8,7 +8,6 @@ dotnet build "$site" -nologo -v q
 run=$(mktemp -d)
 cat > "$run/nginx.conf" <<CONF
 pid $run/nginx.pid;
-error_log $run/error.log;
 events {}
 http {
     access_log off;
