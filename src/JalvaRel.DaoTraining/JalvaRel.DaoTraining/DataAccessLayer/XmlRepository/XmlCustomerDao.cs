@@ -10,7 +10,7 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
     public class XmlCustomerDao : CustomerDao
     {
 
-        private object thisLock = new object();
+        private object thisLock = XmlDaoFactory.RepositoryLock;
 
         #region CustomerDao implementation
 
@@ -101,22 +101,25 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
 
         public List<Customer> GetCustomers()
         {
-            XmlDocument xmlCustomerDoc = new XmlDocument();
-            xmlCustomerDoc.Load(XmlDaoFactory.PathToCustomersFile);
-            
-            XmlNodeList xmlCustomerNodes = xmlCustomerDoc.DocumentElement.SelectNodes("Customer");
-            
-            List<Customer> customersList = new List<Customer>();
-            
-            for (int i = 0; i < xmlCustomerNodes.Count; i++)
+            lock (thisLock)
             {
-                XmlDocument tempCustomerDoc = new XmlDocument();
-                tempCustomerDoc.LoadXml(xmlCustomerNodes[i].OuterXml);
-                Customer tempCustomer = Serialization.FillObjectFromXMLDoc<Customer>(tempCustomerDoc);
-                customersList.Add(tempCustomer);
-            }
+                XmlDocument xmlCustomerDoc = new XmlDocument();
+                xmlCustomerDoc.Load(XmlDaoFactory.PathToCustomersFile);
+            
+                XmlNodeList xmlCustomerNodes = xmlCustomerDoc.DocumentElement.SelectNodes("Customer");
+            
+                List<Customer> customersList = new List<Customer>();
+            
+                for (int i = 0; i < xmlCustomerNodes.Count; i++)
+                {
+                    XmlDocument tempCustomerDoc = new XmlDocument();
+                    tempCustomerDoc.LoadXml(xmlCustomerNodes[i].OuterXml);
+                    Customer tempCustomer = Serialization.FillObjectFromXMLDoc<Customer>(tempCustomerDoc);
+                    customersList.Add(tempCustomer);
+                }
 
-            return customersList;
+                return customersList;
+            }
         }
 
         #endregion

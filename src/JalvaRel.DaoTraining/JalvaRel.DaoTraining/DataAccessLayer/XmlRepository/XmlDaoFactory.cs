@@ -6,6 +6,14 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
 {
     public class XmlDaoFactory : DaoFactory
     {
+        // One lock for both files, shared by every DAO, as the factory makes a new DAO for each request.
+        private static object _repositoryLock = new object();
+
+        public static object RepositoryLock
+        {
+            get { return _repositoryLock; }
+        }
+
         public static string PathToCustomersFile
         {
             get

@@ -9,7 +9,7 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
 {
     public class XmlOrderDao : OrderDao
     {
-        private object thisLock = new object();
+        private object thisLock = XmlDaoFactory.RepositoryLock;
 
         #region OrderDao implementation
 
@@ -75,22 +75,25 @@ namespace JalvaRel.DaoTraining.DataAccessLayer.XmlRepository
 
         public List<Order> GetAllOrders()
         {
-            XmlDocument xmlOrdersDoc = new XmlDocument();
-            xmlOrdersDoc.Load(XmlDaoFactory.PathToOrdersFile);      
-
-            XmlNodeList xmlOrderNodes = xmlOrdersDoc.DocumentElement.SelectNodes("Order");
-
-            List<Order> ordersList = new List<Order>();
-
-            for (int i = 0; i < xmlOrderNodes.Count; i++)
+            lock (thisLock)
             {
-                XmlDocument tempOrderDoc = new XmlDocument();
-                tempOrderDoc.LoadXml(xmlOrderNodes[i].OuterXml);
-                Order tempOrderObject = Serialization.FillObjectFromXMLDoc<Order>(tempOrderDoc);
-                ordersList.Add(tempOrderObject);
-            }
+                XmlDocument xmlOrdersDoc = new XmlDocument();
+                xmlOrdersDoc.Load(XmlDaoFactory.PathToOrdersFile);      
+
+                XmlNodeList xmlOrderNodes = xmlOrdersDoc.DocumentElement.SelectNodes("Order");
+
+                List<Order> ordersList = new List<Order>();
+
+                for (int i = 0; i < xmlOrderNodes.Count; i++)
+                {
+                    XmlDocument tempOrderDoc = new XmlDocument();
+                    tempOrderDoc.LoadXml(xmlOrderNodes[i].OuterXml);
+                    Order tempOrderObject = Serialization.FillObjectFromXMLDoc<Order>(tempOrderDoc);
+                    ordersList.Add(tempOrderObject);
+                }
             
-            return ordersList;           
+                return ordersList;           
+            }
         }
 
         #endregion
