@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace JalvaRel.DaoTraining.Tests
@@ -102,6 +103,31 @@ namespace JalvaRel.DaoTraining.Tests
             Assert.Null(FindOrder(secondID));
             Assert.NotNull(FindOrder(otherID));
             Assert.False(Call("CustomerService", "DeleteOrders", new { customerID }).GetBoolean());
+        }
+
+        // Each request gets a new DAO, so only a lock shared by them all keeps the files whole.
+        [Fact]
+        public void ConcurrentRequestsKeepEveryCustomerAndOrderUnderItsOwnId()
+        {
+            int[] customerIDs = new int[20];
+            int[] orderIDs = new int[20];
+            Parallel.For(0, 20, i =>
+            {
+                customerIDs[i] = CreateCustomer("Parallel " + i);
+                orderIDs[i] = CreateOrderOf(customerIDs[i]);
+                Assert.NotNull(FindCustomer(customerIDs[i]));
+                Assert.NotNull(FindOrder(orderIDs[i]));
+                if (i % 2 == 0)
+                    Assert.True(Call("CustomerService", "DeleteCustomer", new { customerID = customerIDs[i] }).GetBoolean());
+            });
+
+            Assert.Equal(20, customerIDs.Distinct().Count());
+            Assert.Equal(20, orderIDs.Distinct().Count());
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.Equal(i % 2 != 0, FindCustomer(customerIDs[i]).HasValue);
+                Assert.Equal(i % 2 != 0, FindOrder(orderIDs[i]).HasValue);
+            }
         }
 
         [Fact]
