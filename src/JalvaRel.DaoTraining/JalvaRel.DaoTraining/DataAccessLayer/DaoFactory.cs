@@ -25,8 +25,7 @@ namespace JalvaRel.DaoTraining.DataAccessLayer
                 throw new ArgumentException("DaoFactory type does not inherits from JalvaRel.DaoTraining.DataAccessLayer.DaoFactory.");
 
             // Return it to the caller.
-            DaoFactory returnValue = (DaoFactory)Activator.CreateInstance(DaoFactoryType);
-            return returnValue;
+            return (DaoFactory)Activator.CreateInstance(DaoFactoryType);
         }
 
         public abstract CustomerDao GetCustomerDao();

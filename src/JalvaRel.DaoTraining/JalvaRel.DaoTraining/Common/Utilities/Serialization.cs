@@ -16,8 +16,7 @@ namespace JalvaRel.DaoTraining.Common.Utilities
                 writer.Flush();
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
                 stream.Position = 0;
-                T Object = (T)serializer.Deserialize(stream);
-                return Object;
+                return (T)serializer.Deserialize(stream);
             }
         }
 
